@@ -7,11 +7,13 @@ using Microsoft.FSharp.Core;
 namespace NBomber.Contracts
 {
     [Serializable]
+    [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class SessionStartInfo : IEquatable<SessionStartInfo>, IStructuralEquatable, IComparable<SessionStartInfo>, IComparable, IStructuralComparable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal ScenarioStartInfo[] scenarioStartInfos;
 
+        [CompilationMapping(SourceConstructFlags.Field, 0)]
         public ScenarioStartInfo[] Scenarios
         {
             [DebuggerNonUserCode]
