@@ -51,9 +51,7 @@ namespace NBomber.Contracts
 
         public int GetHashCode(IEqualityComparer comp)
         {
-            int hash = 0;
-            hash = -1640531527 + ((scenarioName != null ? scenarioName.GetHashCode() : 0) + ((hash << 6) + (hash >> 2)));
-            return hash;
+            return -1640531527 + (scenarioName != null ? scenarioName.GetHashCode() : 0);
         }
 
         public override int GetHashCode()
