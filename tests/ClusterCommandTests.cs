@@ -7,7 +7,7 @@ using Xunit;
 public class ClusterCommandTests
 {
     [Fact]
-    public void J1_EachCaseTellsWhichItIsAndHandsBackItsFields()
+    public void EachCaseTellsWhichItIsAndHandsBackItsFields()
     {
         var stopScenario = ClusterCommand.NewStopScenario("s1", "too slow");
         var stopTest = ClusterCommand.NewStopTest("done");
@@ -24,7 +24,7 @@ public class ClusterCommandTests
     }
 
     [Fact]
-    public void J2_EqualCommandsAreEqualAndHashAlikeSoTheyServeAsKeys()
+    public void EqualCommandsAreEqualAndHashAlikeSoTheyServeAsKeys()
     {
         var a = ClusterCommand.NewStopScenario("s1", "r");
         var b = ClusterCommand.NewStopScenario("s1", "r");
@@ -45,7 +45,7 @@ public class ClusterCommandTests
     }
 
     [Fact]
-    public void J3_CommandsSortByCaseThenOrdinallyByNameThenReason()
+    public void CommandsSortByCaseThenOrdinallyByNameThenReason()
     {
         var sorted = new[]
         {
@@ -70,7 +70,7 @@ public class ClusterCommandTests
     }
 
     [Fact]
-    public void J4_ACommandPrintsAsItsCaseAndFields()
+    public void ACommandPrintsAsItsCaseAndFields()
     {
         Assert.Equal("StopScenario (\"s1\", \"too slow\")", ClusterCommand.NewStopScenario("s1", "too slow").ToString());
         Assert.Equal("StopTest \"done\"", ClusterCommand.NewStopTest("done").ToString());

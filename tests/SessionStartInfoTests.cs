@@ -11,14 +11,14 @@ public class SessionStartInfoTests
         new SessionStartInfo(names.Select(n => new ScenarioStartInfo(n)).ToArray());
 
     [Fact]
-    public void J5_ASessionHandsBackItsScenarios()
+    public void ASessionHandsBackItsScenarios()
     {
         var scenarios = new[] { new ScenarioStartInfo("browse"), new ScenarioStartInfo("checkout") };
         Assert.Same(scenarios, new SessionStartInfo(scenarios).Scenarios);
     }
 
     [Fact]
-    public void J6_SessionsAreEqualByOrdinalContentAndHashAlike()
+    public void SessionsAreEqualByOrdinalContentAndHashAlike()
     {
         var a = Session("browse", "checkout");
         var b = Session("browse", "checkout");
@@ -37,7 +37,7 @@ public class SessionStartInfoTests
     }
 
     [Fact]
-    public void J7_SessionsOrderByLengthThenElementByElementOrdinally()
+    public void SessionsOrderByLengthThenElementByElementOrdinally()
     {
         var sorted = new[] { Session("browse", "checkout"), Session("zeta"), Session("browse", "Checkout") }
             .OrderBy(s => s).ToArray();
@@ -47,13 +47,13 @@ public class SessionStartInfoTests
     }
 
     [Fact]
-    public void J8_ASessionPrintsAsARecordWithItsScenarios()
+    public void ASessionPrintsAsARecordWithItsScenarios()
     {
         Assert.Equal("{ Scenarios = [|{ ScenarioName = \"a\" }; { ScenarioName = \"b\" }|] }", Session("a", "b").ToString());
     }
 
     [Fact]
-    public void J9_MetricTypeNamesTheGaugeAsOne()
+    public void MetricTypeNamesTheGaugeAsOne()
     {
         Assert.Equal(1, (int)MetricType.Gauge);
         Assert.False(Enum.IsDefined(default(MetricType)));
