@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Microsoft.FSharp.Core;
-using NBomber.Contracts.Cluster;
 
 namespace NBomber.Contracts.Cluster
 {
@@ -108,7 +107,7 @@ namespace NBomber.Contracts.Cluster
                 this._reason = _reason;
             }
 
-            [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+            [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal readonly string _reason;
 
             [CompilationMapping(SourceConstructFlags.Field, 1, 0), DebuggerNonUserCode]
@@ -293,7 +292,7 @@ namespace NBomber.Contracts.Cluster
             ClusterCommand clusterCommand = (ClusterCommand)obj;
             if (this != null)
             {
-                if ((ClusterCommand)obj != null)
+                if (clusterCommand != null)
                 {
                     int num;
                     ClusterCommand clusterCommand2 = this;
@@ -331,7 +330,7 @@ namespace NBomber.Contracts.Cluster
                 }
                 return 1;
             }
-            if ((ClusterCommand)obj != null)
+            if (clusterCommand != null)
             {
                 return -1;
             }
