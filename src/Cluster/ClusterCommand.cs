@@ -220,26 +220,21 @@ namespace NBomber.Contracts.Cluster
             {
                 if (obj != null)
                 {
-                    int num;
-                    ClusterCommand clusterCommand = this;
                     // Tag order decides ordering across cases: StopScenario (0) < StopTest (1) <
                     // GetClusterInfo (2). This must stay in step with Tag and with the declaration
                     // order in the CompilationMapping attributes.
-                    num = (clusterCommand is _GetClusterInfo) ? 2 : ((clusterCommand is StopTest) ? 1 : 0);
-                    int num2;
-                    ClusterCommand clusterCommand2 = obj;
-                    num2 = ((clusterCommand2 is _GetClusterInfo) ? 2 : ((clusterCommand2 is StopTest) ? 1 : 0));
-                    if (num != num2)
+                    int tag = (this is _GetClusterInfo) ? 2 : ((this is StopTest) ? 1 : 0);
+                    int objTag = (obj is _GetClusterInfo) ? 2 : ((obj is StopTest) ? 1 : 0);
+                    if (tag != objTag)
                     {
                         // The difference of tags is returned as is, not clamped to -1/1. For
                         // example, StopScenario against GetClusterInfo gives 0 - 2 = -2, so
                         // callers should test only the sign.
-                        return num - num2;
+                        return tag - objTag;
                     }
-                    ClusterCommand clusterCommand3 = this;
-                    if (!(clusterCommand3 is StopScenario))
+                    if (!(this is StopScenario))
                     {
-                        if (!(clusterCommand3 is StopTest))
+                        if (!(this is StopTest))
                         {
                             // Only GetClusterInfo reaches here, and it carries no data, so two
                             // such values with equal tags always compare equal.
@@ -253,10 +248,9 @@ namespace NBomber.Contracts.Cluster
                     }
                     StopScenario stopScenario = this as StopScenario;
                     StopScenario stopScenario2 = obj as StopScenario;
-                    int num3;
                     // Scenario name is the primary key and reason breaks ties. Both use ordinal
                     // comparison, so the result is culture-independent and case-sensitive.
-                    num3 = string.CompareOrdinal(stopScenario._scenarioName, stopScenario2._scenarioName);
+                    int num3 = string.CompareOrdinal(stopScenario._scenarioName, stopScenario2._scenarioName);
                     if (num3 < 0)
                     {
                         return num3;
@@ -294,20 +288,15 @@ namespace NBomber.Contracts.Cluster
             {
                 if (clusterCommand != null)
                 {
-                    int num;
-                    ClusterCommand clusterCommand2 = this;
-                    num = (clusterCommand2 is _GetClusterInfo) ? 2 : ((clusterCommand2 is StopTest) ? 1 : 0);
-                    int num2;
-                    ClusterCommand clusterCommand3 = clusterCommand;
-                    num2 = ((clusterCommand3 is _GetClusterInfo) ? 2 : ((clusterCommand3 is StopTest) ? 1 : 0));
-                    if (num != num2)
+                    int tag = (this is _GetClusterInfo) ? 2 : ((this is StopTest) ? 1 : 0);
+                    int objTag = (clusterCommand is _GetClusterInfo) ? 2 : ((clusterCommand is StopTest) ? 1 : 0);
+                    if (tag != objTag)
                     {
-                        return num - num2;
+                        return tag - objTag;
                     }
-                    ClusterCommand clusterCommand4 = this;
-                    if (!(clusterCommand4 is StopScenario))
+                    if (!(this is StopScenario))
                     {
-                        if (!(clusterCommand4 is StopTest))
+                        if (!(this is StopTest))
                         {
                             return 0;
                         }
@@ -346,13 +335,11 @@ namespace NBomber.Contracts.Cluster
             if (this != null)
             {
                 int num = 0;
-                ClusterCommand clusterCommand = this;
-                if (!(clusterCommand is StopScenario))
+                if (!(this is StopScenario))
                 {
-                    if (!(clusterCommand is StopTest))
+                    if (!(this is StopTest))
                     {
-                        clusterCommand = this;
-                        if (clusterCommand is _GetClusterInfo)
+                        if (this is _GetClusterInfo)
                         {
                             // GetClusterInfo has no fields, so its tag 2 is its whole hash. Every
                             // GetClusterInfo value therefore hashes alike, which matches Equals
@@ -393,18 +380,13 @@ namespace NBomber.Contracts.Cluster
             {
                 if (obj != null)
                 {
-                    int num;
-                    ClusterCommand clusterCommand = this;
-                    num = (clusterCommand is _GetClusterInfo) ? 2 : ((clusterCommand is StopTest) ? 1 : 0);
-                    int num2;
-                    ClusterCommand clusterCommand2 = obj;
-                    num2 = ((clusterCommand2 is _GetClusterInfo) ? 2 : ((clusterCommand2 is StopTest) ? 1 : 0));
-                    if (num == num2)
+                    int tag = (this is _GetClusterInfo) ? 2 : ((this is StopTest) ? 1 : 0);
+                    int objTag = (obj is _GetClusterInfo) ? 2 : ((obj is StopTest) ? 1 : 0);
+                    if (tag == objTag)
                     {
-                        ClusterCommand clusterCommand3 = this;
-                        if (!(clusterCommand3 is StopScenario))
+                        if (!(this is StopScenario))
                         {
-                            if (!(clusterCommand3 is StopTest))
+                            if (!(this is StopTest))
                             {
                                 return true;
                             }
@@ -434,13 +416,12 @@ namespace NBomber.Contracts.Cluster
         }
 
         public bool Equals(object obj, IEqualityComparer comp) {
-            ClusterCommand clusterCommand = this;
             // Objects of any other type, and null, are never equal to a command. The comparer is
             // passed on but not used by the typed overload.
-            ClusterCommand clusterCommand2 = obj as ClusterCommand;
-            if (clusterCommand2 != null)
+            ClusterCommand clusterCommand = obj as ClusterCommand;
+            if (clusterCommand != null)
             {
-                return clusterCommand.Equals(clusterCommand2, comp);
+                return Equals(clusterCommand, comp);
             }
             return false;
         }
@@ -451,18 +432,13 @@ namespace NBomber.Contracts.Cluster
             {
                 if (obj != null)
                 {
-                    int num;
-                    ClusterCommand clusterCommand = this;
-                    num = (clusterCommand is _GetClusterInfo) ? 2 : ((clusterCommand is StopTest) ? 1 : 0);
-                    int num2;
-                    ClusterCommand clusterCommand2 = obj;
-                    num2 = ((clusterCommand2 is _GetClusterInfo) ? 2 : ((clusterCommand2 is StopTest) ? 1 : 0));
-                    if (num == num2)
+                    int tag = (this is _GetClusterInfo) ? 2 : ((this is StopTest) ? 1 : 0);
+                    int objTag = (obj is _GetClusterInfo) ? 2 : ((obj is StopTest) ? 1 : 0);
+                    if (tag == objTag)
                     {
-                        ClusterCommand clusterCommand3 = this;
-                        if (!(clusterCommand3 is StopScenario))
+                        if (!(this is StopScenario))
                         {
-                            if (!(clusterCommand3 is StopTest))
+                            if (!(this is StopTest))
                             {
                                 return true;
                             }
