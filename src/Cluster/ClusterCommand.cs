@@ -52,7 +52,7 @@ namespace NBomber.Contracts.Cluster
 
         /// <summary>
         /// The tag values 0, 1 and 2 follow the case order. CompareTo, Equals and GetHashCode
-        /// recompute them inline and rely on the same numbering.
+        /// rely on the same numbering.
         /// </summary>
         [DebuggerNonUserCode, DebuggerBrowsable(DebuggerBrowsableState.Never)]
         public int Tag => (this is _GetClusterInfo) ? 2 : ((this is StopTest) ? 1 : 0);
@@ -223,8 +223,8 @@ namespace NBomber.Contracts.Cluster
                     // Tag order decides ordering across cases: StopScenario (0) < StopTest (1) <
                     // GetClusterInfo (2). This must stay in step with Tag and with the declaration
                     // order in the CompilationMapping attributes.
-                    int tag = (this is _GetClusterInfo) ? 2 : ((this is StopTest) ? 1 : 0);
-                    int objTag = (obj is _GetClusterInfo) ? 2 : ((obj is StopTest) ? 1 : 0);
+                    int tag = Tag;
+                    int objTag = obj.Tag;
                     if (tag != objTag)
                     {
                         // The difference of tags is returned as is, not clamped to -1/1. For
@@ -288,8 +288,8 @@ namespace NBomber.Contracts.Cluster
             {
                 if (clusterCommand != null)
                 {
-                    int tag = (this is _GetClusterInfo) ? 2 : ((this is StopTest) ? 1 : 0);
-                    int objTag = (clusterCommand is _GetClusterInfo) ? 2 : ((clusterCommand is StopTest) ? 1 : 0);
+                    int tag = Tag;
+                    int objTag = clusterCommand.Tag;
                     if (tag != objTag)
                     {
                         return tag - objTag;
@@ -380,8 +380,8 @@ namespace NBomber.Contracts.Cluster
             {
                 if (obj != null)
                 {
-                    int tag = (this is _GetClusterInfo) ? 2 : ((this is StopTest) ? 1 : 0);
-                    int objTag = (obj is _GetClusterInfo) ? 2 : ((obj is StopTest) ? 1 : 0);
+                    int tag = Tag;
+                    int objTag = obj.Tag;
                     if (tag == objTag)
                     {
                         if (!(this is StopScenario))
@@ -432,8 +432,8 @@ namespace NBomber.Contracts.Cluster
             {
                 if (obj != null)
                 {
-                    int tag = (this is _GetClusterInfo) ? 2 : ((this is StopTest) ? 1 : 0);
-                    int objTag = (obj is _GetClusterInfo) ? 2 : ((obj is StopTest) ? 1 : 0);
+                    int tag = Tag;
+                    int objTag = obj.Tag;
                     if (tag == objTag)
                     {
                         if (!(this is StopScenario))
